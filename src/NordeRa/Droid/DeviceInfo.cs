@@ -6,15 +6,11 @@ using Android.Views.InputMethods;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
-using Rg.Plugins.Popup.Extensions;
-using Rg.Plugins.Popup.Services;
-
-using Plugin.Fingerprint;
 using CurrentActivity = Plugin.CurrentActivity.CrossCurrentActivity;
-using Android.Media.TV;
 using Android.Net;
 using System;
 
+[assembly: Dependency(typeof(NordeRa.Droid.DeviceInfo))]
 namespace NordeRa.Droid
 {
     [Preserve(AllMembers = true)]

@@ -2,6 +2,18 @@ namespace NordeRa.Droid
 {
     public partial class Resource
     {
+        public partial class Drawable
+        {
+            
+            // aapt resource value: 0x7F080080
+            public const int picker_icon = 2131230848;
+        }
+        public partial class Style
+        {
+            
+            // aapt resource value: 0x7F110000
+            public const int DialogTheme = 2131820544;
+        }
         public partial class Styleable
         {
             Styleable()

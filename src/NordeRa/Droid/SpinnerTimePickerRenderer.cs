@@ -14,6 +14,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using CurrentActivity = Plugin.CurrentActivity.CrossCurrentActivity;
 
+[assembly: ExportRenderer(typeof(Xamarin.Forms.TimePicker), typeof(NordeRa.Droid.SpinnerTimePickerRenderer))]
 namespace NordeRa.Droid
 {
     /// <summary>

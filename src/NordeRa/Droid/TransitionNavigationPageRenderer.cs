@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android.AppCompat;
 
+[assembly: ExportRenderer(typeof(NavigationPage), typeof(NordeRa.Droid.TransitionNavigationPageRenderer))]
 namespace NordeRa.Droid
 {
     /// <summary>

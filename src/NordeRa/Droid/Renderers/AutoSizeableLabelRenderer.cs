@@ -6,6 +6,7 @@ using Xamarin.Forms.Platform.Android;
 using NordeRa.Business.Services;
 using NordeRa.Shared.Controls;
 
+[assembly: ExportRenderer(typeof(AutoSizeableLabel), typeof(NordeRa.Droid.Renderers.AutoSizeableLabelRenderer))]
 namespace NordeRa.Droid.Renderers
 {
     public class AutoSizeableLabelRenderer : LabelRenderer

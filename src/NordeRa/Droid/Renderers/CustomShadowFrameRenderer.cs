@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Util;
-using AndroidX.Core.View;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Xamarin.Forms.Platform.Android.AppCompat;

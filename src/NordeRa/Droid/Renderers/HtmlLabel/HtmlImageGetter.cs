@@ -1,4 +1,5 @@
 using System;
+using System.Net.Http;
 using System.Text.RegularExpressions;
 using Android.Graphics;
 using Android.Graphics.Drawables;
@@ -6,6 +7,7 @@ using Android.OS;
 using Android.Text;
 using Android.Widget;
 using Java.Lang;
+using NordeRa.Business.Services;
 using Exception = System.Exception;
 using Task = System.Threading.Tasks.Task;
 
@@ -49,6 +51,53 @@ namespace NordeRa.Droid.Renderers.HtmlLabel
             var urlDrawable = new UrlDrawable();
             new ImageGetterAsyncTask(urlDrawable, _container).Execute(source);
             return urlDrawable;
+        }
+    }
+
+    /// <summary>
+    /// Downloads an image in the background, then fills the placeholder with it and sets the
+    /// container's text again so it lays out with the picture's size. A failed download leaves the
+    /// placeholder empty.
+    /// </summary>
+    class ImageGetterAsyncTask : AsyncTask<string, Java.Lang.Void, Drawable>
+    {
+        private readonly UrlDrawable _urlDrawable;
+        private readonly TextView _container;
+
+        public ImageGetterAsyncTask(UrlDrawable urlDrawable, TextView container)
+        {
+            _urlDrawable = urlDrawable;
+            _container = container;
+        }
+
+        protected override Drawable RunInBackground(params string[] @params)
+        {
+            var source = @params[0];
+            try
+            {
+                using (var client = new HttpClient())
+                {
+                    var bytes = Task.Run(() => client.GetByteArrayAsync(source)).Result;
+                    var bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
+                    return bitmap == null ? null : new BitmapDrawable(_container.Resources, bitmap);
+                }
+            }
+            catch (Exception ex)
+            {
+                Locator.Instance.Get<LogService>(true).LogError(ex, $"ImageGetterAsyncTask - {source}");
+                return null;
+            }
+        }
+
+        protected override void OnPostExecute(Drawable result)
+        {
+            if (result == null)
+                return;
+
+            result.SetBounds(0, 0, result.IntrinsicWidth, result.IntrinsicHeight);
+            _urlDrawable.SetBounds(0, 0, result.IntrinsicWidth, result.IntrinsicHeight);
+            _urlDrawable.Drawable = result;
+            _container.Text = _container.Text;
         }
     }
 }

@@ -1,0 +1,7 @@
+namespace NordeRa
+{
+    public interface IToast
+    {
+        void Show(string message);
+    }
+}

@@ -1,0 +1,8 @@
+namespace NordeRa
+{
+    public interface ITransitionsSupported
+    {
+        TransitionType PushTransitionType { get; }
+        TransitionType PopTransitionType { get; }
+    }
+}

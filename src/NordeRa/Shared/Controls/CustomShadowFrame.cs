@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace NordeRa.Shared.Controls
+{
+    public class CustomShadowFrame : Frame
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace NordeRa.UI.PPL.Enums
+{
+    public enum ApproveNowAction
+    {
+        None,
+        Approve,
+        Reject,
+        Cancel
+    }
+}
