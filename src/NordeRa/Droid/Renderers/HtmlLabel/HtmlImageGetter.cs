@@ -77,7 +77,7 @@ namespace NordeRa.Droid.Renderers.HtmlLabel
             {
                 using (var client = new HttpClient())
                 {
-                    var bytes = Task.Run(() => client.GetByteArrayAsync(source)).Result;
+                    var bytes = client.GetByteArrayAsync(source).Result;
                     var bitmap = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
                     return bitmap == null ? null : new BitmapDrawable(_container.Resources, bitmap);
                 }
