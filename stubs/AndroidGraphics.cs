@@ -115,8 +115,6 @@ namespace Android.Graphics.Drawables
 			_insets = layers.Select(_ => new int[4]).ToArray();
 		}
 
-		public int NumberOfLayers => _layers.Length;
-
 		public Drawable GetDrawable(int index) => _layers[index];
 
 		public void SetLayerInset(int index, int l, int t, int r, int b) => _insets[index] = new[] { l, t, r, b };

@@ -72,8 +72,6 @@ namespace Android.Views
 
 		public ViewGroup(Context context) : base(context) { }
 
-		public int ChildCount => _children.Count;
-
 		public View GetChildAt(int index) => _children[index];
 
 		public void AddView(View child) => _children.Add(child);
@@ -194,7 +192,6 @@ namespace Android.Widget
 	{
 		public RadioButton(Context context) : base(context) { }
 
-		public bool Checked { get; set; }
 		public ColorStateList ButtonTintList { get; set; }
 	}
 
