@@ -25,11 +25,14 @@ namespace Java.Lang
 		const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		readonly Type _type;
 
+		static readonly System.Collections.Concurrent.ConcurrentDictionary<Type, Class> Peers = new System.Collections.Concurrent.ConcurrentDictionary<Type, Class>();
+
 		Class(Type type) => _type = type;
 
-		public static Class FromType(Type type) => new Class(type);
+		/// <summary>One peer a class, as Java interop keeps, so == compares classes.</summary>
+		public static Class FromType(Type type) => Peers.GetOrAdd(type, t => new Class(t));
 
-		public static Class ForName(string className) => new Class(Type.GetType(className) ?? throw new ClassNotFoundException(className));
+		public static Class ForName(string className) => FromType(Type.GetType(className) ?? throw new ClassNotFoundException(className));
 
 		public Reflect.Field GetDeclaredField(string name) => new Reflect.Field(_type.GetField(name, Declared) ?? throw new NoSuchFieldException(name));
 
@@ -58,6 +61,8 @@ namespace Java.Lang.Reflect
 		internal Field(FieldInfo field) => _field = field;
 
 		public bool Accessible { get; set; }
+
+		public Class Type => Class.FromType(_field.FieldType);
 
 		public Object Get(Object obj) => (Object)_field.GetValue(obj);
 

@@ -27,9 +27,11 @@ namespace Xamarin.Forms
 
 	public static class Forms
 	{
-		/// <summary>Sets the platform services and registers the app's renderers and dependency services.</summary>
+		/// <summary>Sets the platform services and registers the app's renderers, dependency services and drawables.</summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static void Init(Context activity, Bundle bundle)
 		{
+			ResourceManager.Init(Assembly.GetCallingAssembly());
 			Device.PlatformServices = new AndroidPlatformServices(activity);
 			DependencyService.Register<ISystemResourcesProvider, ResourcesProvider>();
 			Registrar.RegisterAll(new[] { typeof(ExportRendererAttribute) });
@@ -89,6 +91,17 @@ namespace Xamarin.Forms.Platform.Android
 		AView View { get; }
 
 		void SetElement(VisualElement element);
+	}
+
+	/// <summary>Finds the drawables of the app that called Forms.Init by file name in its Resource.Drawable.</summary>
+	public static class ResourceManager
+	{
+		static Type _drawableClass;
+
+		internal static void Init(Assembly app) => _drawableClass = Array.Find(app.GetTypes(), t => t.FullName.EndsWith("Resource+Drawable"));
+
+		/// <summary>The drawable's id, the name's extension dropped; 0 when the app has none of that name.</summary>
+		public static int GetDrawableByName(string name) => _drawableClass?.GetField(Path.GetFileNameWithoutExtension(name))?.GetRawConstantValue() as int? ?? 0;
 	}
 
 	public static class Platform

@@ -42,6 +42,7 @@ namespace NordeRa.Droid.Tests
 			Assert.Equal((30, 30, GravityFlags.Right), (icon.Bitmap.Width, icon.Bitmap.Height, icon.Gravity));
 			Assert.Equal((5, 0, 100, 0), (picker.PaddingLeft, picker.PaddingTop, picker.PaddingRight, picker.PaddingBottom));
 			Assert.Null(Host.Control<EditText>(new BorderlessPicker()).Background);
+			Assert.Throws<System.IO.FileNotFoundException>(() => Host.Render(new BorderlessPicker { Image = "arrow_down.png" }));
 		}
 
 		[Fact]

@@ -226,7 +226,7 @@ namespace NordeRa.Droid
             var classForPath = fieldType != null ? Class.FromType(fieldType) : Class.ForName(fieldName);
             foreach (var field in objectClass.GetDeclaredFields())
             {
-                if (Class.FromType(field.GetType()) == classForPath)
+                if (field.Type == classForPath)
                 {
                     field.Accessible = true;
                     return field;

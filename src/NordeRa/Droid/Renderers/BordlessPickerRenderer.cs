@@ -56,12 +56,12 @@ namespace NordeRa.Droid.Renderers
         }
 
         /// <summary>
-        /// Get the picker icon drawable scaled to 30x30 and aligned right
+        /// Get the drawable named by the image path scaled to 30x30 and aligned right
         /// </summary>
         private BitmapDrawable GetDrawable(string imagePath)
         {
             // Throws if this resource is not a bitmap drawable.
-            var bitmapDrawable = (BitmapDrawable)Resources.GetDrawable(2131230848, null);
+            var bitmapDrawable = (BitmapDrawable)Resources.GetDrawable(ResourceManager.GetDrawableByName(imagePath), null);
             Bitmap bitmap = bitmapDrawable.Bitmap;
 
             // Scaled to 30 by 30 pixels with filtering, then right-aligned within the layer

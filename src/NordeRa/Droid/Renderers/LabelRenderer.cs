@@ -23,6 +23,9 @@ namespace NordeRa.Droid.Renderers
 		{
 			base.OnElementChanged(e);
 			
+			if (e.OldElement != null)
+				e.OldElement.PropertyChanged -= ElementOnPropertyChanged;
+
 			if (Element == null || Control == null)
 				return;
 
