@@ -27,20 +27,16 @@ namespace NordeRa.Droid
 
         public void CloseApplication()
         {
+            try
             {
-                try
-                {
-                    var activity = MainActivity.Instance as Activity;
-                    // Activities in this task finish first. After KillProcess nothing further
-                    // runs.
-                    activity?.FinishAffinity();
-                    Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
-                }
-                catch (Exception ex)
-                {
-                    var view = ex;
-                    Type type = view.GetType();
-                }
+                var activity = MainActivity.Instance as Activity;
+                // Activities in this task finish first. After KillProcess nothing further
+                // runs.
+                activity?.FinishAffinity();
+                Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
+            }
+            catch (Exception)
+            {
             }
         }
 

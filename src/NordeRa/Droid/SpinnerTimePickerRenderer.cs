@@ -52,10 +52,8 @@ namespace NordeRa.Droid
 
                 SetNativeControl(oldV);
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                var view = ex;
-                Type type = view.GetType();
             }
         }
 
@@ -75,10 +73,8 @@ namespace NordeRa.Droid
                 // The text length can change, so Forms is told to re-measure the view.
                 Element.NativeSizeChanged();
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                var view = ex;
-                Type type = view.GetType();
             }
         }
     }
@@ -145,10 +141,8 @@ namespace NordeRa.Droid
                     minutePicker.SetDisplayedValues(displayedDescriptions);
                 }
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                var view = ex;
-                Type type = view.GetType();
             }
             finally
             {
@@ -198,10 +192,8 @@ namespace NordeRa.Droid
                 var spinner = constructor.NewInstance(timePicker, Context, null, 16843933, 0);
                 form.Set(timePicker, spinner);
             }
-            catch (System.Exception ex)
+            catch (System.Exception)
             {
-                var view = ex;
-                Type type = view.GetType();
             }
         }
 
@@ -217,10 +209,8 @@ namespace NordeRa.Droid
                 formDeclaredField.Accessible = true;
                 return formDeclaredField;
             }
-            catch (NoSuchFieldException ex)
+            catch (NoSuchFieldException)
             {
-                var view = ex;
-                Type type = view.GetType();
             }
 
             var classForPath = fieldType != null ? Class.FromType(fieldType) : Class.ForName(fieldName);
