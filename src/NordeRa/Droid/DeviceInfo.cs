@@ -19,7 +19,7 @@ namespace NordeRa.Droid
         public void DismissKeyboard()
         {
             var inputMethodManager = InputMethodManager.FromContext(Android.App.Application.Context);
-            var activity = MainActivity.Instance as Activity;
+            var activity = MainActivity.Instance;
             // With no activity or no focused view, a null token is passed.
             var windowToken = activity != null ? activity.CurrentFocus?.WindowToken : null;
             inputMethodManager.HideSoftInputFromWindow(windowToken, HideSoftInputFlags.None);
@@ -29,7 +29,7 @@ namespace NordeRa.Droid
         {
             try
             {
-                var activity = MainActivity.Instance as Activity;
+                var activity = MainActivity.Instance;
                 // Activities in this task finish first. After KillProcess nothing further
                 // runs.
                 activity?.FinishAffinity();
