@@ -45,6 +45,7 @@ namespace Android
 		public sealed class Attribute
 		{
 			public const int StateChecked = 16842912;
+			public const int TimePickerStyle = 16843933;
 		}
 	}
 }
@@ -66,7 +67,7 @@ namespace Android.OS
 
 	public class Binder : IBinder { }
 
-	public enum BuildVersionCodes { P = 28 }
+	public enum BuildVersionCodes { Lollipop = 21, M = 23, N = 24, P = 28 }
 
 	public static class Build
 	{

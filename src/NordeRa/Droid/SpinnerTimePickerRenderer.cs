@@ -164,7 +164,7 @@ namespace NordeRa.Droid
                     return;
                 }
 
-                if ((int)Build.VERSION.SdkInt < 24)
+                if (Build.VERSION.SdkInt < BuildVersionCodes.N)
                 {
                     return;
                 }
@@ -189,7 +189,7 @@ namespace NordeRa.Droid
                 timePicker.RemoveAllViews();
                 var constructor = formClass.GetConstructors()[0];
                 constructor.Accessible = true;
-                var spinner = constructor.NewInstance(timePicker, Context, null, 16843933, 0);
+                var spinner = constructor.NewInstance(timePicker, Context, null, Android.Resource.Attribute.TimePickerStyle, 0);
                 form.Set(timePicker, spinner);
             }
             catch (System.Exception)

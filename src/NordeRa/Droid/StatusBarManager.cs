@@ -24,7 +24,7 @@ namespace NordeRa.Droid
                 try
                 {
                     // Status bar colouring needs API 21.
-                    if ((int)Build.VERSION.SdkInt < 21)
+                    if (Build.VERSION.SdkInt < BuildVersionCodes.Lollipop)
                     {
                         return;
                     }
@@ -35,7 +35,7 @@ namespace NordeRa.Droid
                     window.AddFlags(Android.Views.WindowManagerFlags.DrawsSystemBarBackgrounds);
                     window.ClearFlags(Android.Views.WindowManagerFlags.TranslucentStatus);
 
-                    if ((int)Build.VERSION.SdkInt >= 23)
+                    if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                     {
                         // API 23 and up: true gives dark icons. This assignment replaces any other
                         // visibility flags.
