@@ -38,9 +38,9 @@ namespace NordeRa.Droid
 
             try
             {
-                var oldV = CreateNativeControl();
+                var nativeControl = CreateNativeControl();
 
-                oldV.Click += (sender, ea) =>
+                nativeControl.Click += (sender, ea) =>
                 {
                     // A "HH:mm" format forces the 24-hour view even when the device uses a 12-hour
                     // clock.
@@ -50,7 +50,7 @@ namespace NordeRa.Droid
                                              .Show();
                 };
 
-                SetNativeControl(oldV);
+                SetNativeControl(nativeControl);
             }
             catch (System.Exception)
             {
@@ -126,18 +126,18 @@ namespace NordeRa.Droid
                 {
                     // Integer division: 15 gives 4 entries (00, 15, 30, 45); 7 gives 8 entries
                     // ending at 49.
-                    var displayedValues = (60 / _minuteInterval);
+                    var displayedValueCount = (60 / _minuteInterval);
 
-                    string[] displayedDescriptions = new string[displayedValues];
+                    string[] displayedDescriptions = new string[displayedValueCount];
 
-                    for (int index = 0; index < displayedValues; index++)
+                    for (int index = 0; index < displayedValueCount; index++)
                     {
                         displayedDescriptions[index] = (index * _minuteInterval).ToString("00");
                     }
 
                     // The range is set to 0..count-1 so each index lines up with one label.
                     minutePicker.MinValue = 0;
-                    minutePicker.MaxValue = (displayedValues - 1);
+                    minutePicker.MaxValue = (displayedValueCount - 1);
                     minutePicker.SetDisplayedValues(displayedDescriptions);
                 }
             }
@@ -169,28 +169,28 @@ namespace NordeRa.Droid
                     return;
                 }
 
-                var form = FindField(typeof(Android.Widget.TimePicker), null, "android.widget.TimePicker$TimePickerDelegate", "mDelegate");
+                var delegateField = FindField(typeof(Android.Widget.TimePicker), null, "android.widget.TimePicker$TimePickerDelegate", "mDelegate");
 
-                if (form == null)
+                if (delegateField == null)
                 {
                     return;
                 }
 
-                var formClass = Class.ForName("android.widget.TimePickerSpinnerDelegate");
+                var spinnerDelegateClass = Class.ForName("android.widget.TimePickerSpinnerDelegate");
                 // Already spinner-based: nothing to swap.
-                if (formClass == form.Get(timePicker).Class)
+                if (spinnerDelegateClass == delegateField.Get(timePicker).Class)
                 {
                     return;
                 }
 
                 // The old delegate and its views are cleared before the new one is built, so the
                 // old layout does not stay on screen.
-                form.Set(timePicker, null);
+                delegateField.Set(timePicker, null);
                 timePicker.RemoveAllViews();
-                var constructor = formClass.GetConstructors()[0];
+                var constructor = spinnerDelegateClass.GetConstructors()[0];
                 constructor.Accessible = true;
-                var spinner = constructor.NewInstance(timePicker, Context, null, Android.Resource.Attribute.TimePickerStyle, 0);
-                form.Set(timePicker, spinner);
+                var spinnerDelegate = constructor.NewInstance(timePicker, Context, null, Android.Resource.Attribute.TimePickerStyle, 0);
+                delegateField.Set(timePicker, spinnerDelegate);
             }
             catch (System.Exception)
             {
@@ -200,23 +200,23 @@ namespace NordeRa.Droid
         /// <summary>
         /// Tries the field by its expected name first. Returns null when no field is found.
         /// </summary>
-        static Java.Lang.Reflect.Field FindField(Type objectType, Type fieldType, string fieldName, string expectedName)
+        static Java.Lang.Reflect.Field FindField(Type objectType, Type fieldType, string fieldTypeName, string expectedName)
         {
             var objectClass = Class.FromType(objectType);
             try
             {
-                var formDeclaredField = objectClass.GetDeclaredField(expectedName);
-                formDeclaredField.Accessible = true;
-                return formDeclaredField;
+                var declaredField = objectClass.GetDeclaredField(expectedName);
+                declaredField.Accessible = true;
+                return declaredField;
             }
             catch (NoSuchFieldException)
             {
             }
 
-            var classForPath = fieldType != null ? Class.FromType(fieldType) : Class.ForName(fieldName);
+            var fieldClass = fieldType != null ? Class.FromType(fieldType) : Class.ForName(fieldTypeName);
             foreach (var field in objectClass.GetDeclaredFields())
             {
-                if (field.Type == classForPath)
+                if (field.Type == fieldClass)
                 {
                     field.Accessible = true;
                     return field;
