@@ -29,10 +29,9 @@ namespace NordeRa.Droid
         {
             try
             {
-                var activity = MainActivity.Instance;
                 // Activities in this task finish first. After KillProcess nothing further
                 // runs.
-                activity?.FinishAffinity();
+                MainActivity.Instance?.FinishAffinity();
                 Android.OS.Process.KillProcess(Android.OS.Process.MyPid());
             }
             catch (Exception)
